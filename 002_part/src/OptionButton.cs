@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Utilities;
 
 /// <summary>
 /// Describes one localized menu button; Setup pushes colors, click action, text and interactability

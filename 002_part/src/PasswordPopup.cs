@@ -129,7 +129,8 @@ public class PasswordPopup : MonoBehaviour
         {
             gameObject.SetActive(false);
             // Callbacks are dropped so a later Enter or Escape cannot fire them twice.
-            check = cancel = null;
+            check = null;
+            cancel = null;
             PopupsManager.OnPopupClosed();
         }
     }
@@ -147,7 +148,8 @@ public class PasswordPopup : MonoBehaviour
     public void CancelConfirmed()
     {
         cancel?.Invoke();
-        check = cancel = null;
+        check = null;
+        cancel = null;
         gameObject.SetActive(false);
         PopupsManager.OnPopupClosed();
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Utilities;
 using TMPro;
 using UnityEngine.Events;
 using UnityEngine.InputSystem;

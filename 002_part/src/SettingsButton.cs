@@ -118,7 +118,11 @@ public class SettingsButton : MonoBehaviour
         Button,
         Toggle,
         Update,
-        TickCross
+        TickCross,
+        // The names SettingsPopup gives the same rows.
+        Nothing = Button,
+        Selected = Toggle,
+        Info = Update
     }
 
     public void OnClick()
