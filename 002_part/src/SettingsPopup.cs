@@ -426,7 +426,8 @@ public class SettingsPopup : MonoBehaviour
     {
         if (!rawResponse.StartsWith("http"))
         {
-            return "file:///" + Uri.EscapeUriString(rawResponse.Trim('"').Replace("\\", "/"));
+            // A rooted Unix path brings its own third slash.
+            return "file://" + (rawResponse.Trim('"').StartsWith("/") ? "" : "/") + Uri.EscapeUriString(rawResponse.Trim('"').Replace("\\", "/"));
         }
         return rawResponse;
     }
