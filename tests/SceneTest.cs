@@ -57,10 +57,12 @@ public abstract class SceneTest : IDisposable
     /// </summary>
     protected static void RunUntil(Func<bool> done)
     {
-        for (int i = 0; i < 500 && !done(); i++)
+        for (int i = 0; i < 500; i++)
         {
-            Thread.Sleep(10);
             Program.Run("wait 0");
+            if (done())
+                return;
+            Thread.Sleep(10);
         }
         Assert.True(done());
     }
