@@ -47,7 +47,9 @@ public static class Program
                     Keyboard.current.Press(Enum.Parse<Key>(words[1], true));
                     break;
                 case "type":
-                    // A focused field has all its text selected, so typing replaces it.
+                    // A frame passes before a player types, in which a shown field takes focus; a
+                    // focused field has all its text selected, so typing replaces it.
+                    Frame();
                     EventSystem.current.currentSelectedGameObject.GetComponent<TMP_InputField>().text = words[1];
                     break;
                 case "wait":
@@ -65,10 +67,15 @@ public static class Program
         {
             if (frames > 1)
                 Thread.Sleep(TimeSpan.FromSeconds(FrameTime));
-            Time.deltaTime = FrameTime;
-            Host.RunFrame();
+            Frame();
         }
         return Screen();
+    }
+
+    static void Frame()
+    {
+        Time.deltaTime = FrameTime;
+        Host.RunFrame();
     }
 
     static void Click(string[] words)
