@@ -145,7 +145,10 @@ public static class LauncherScene
         sideButton.gameObject.AddComponent<Button>().onClick.AddListener(sideButton.OnClick);
         sideButton.gameObject.AddComponent<CanvasGroup>();
         Add<Image>(Add<Image>(sideButton, "Images"), "Small");
-        Add<Button>(sideButton, "Tooltip").onClick.AddListener(sideButton.OnTooltipClick);
+        Button tooltip = Add<Button>(sideButton, "Tooltip");
+        tooltip.onClick.AddListener(sideButton.OnTooltipClick);
+        // The tooltip stays clickable on a greyed button.
+        tooltip.gameObject.AddComponent<CanvasGroup>().ignoreParentGroups = true;
         Text(sideButton, "Text");
     }
 

@@ -37,8 +37,18 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
 
-        /// <summary>Interactable, and no CanvasGroup on it or above it forbids interaction.</summary>
-        public bool IsInteractable() => interactable && !gameObject.SelfAndParents().Any(g => g.GetComponent<CanvasGroup>()?.interactable == false);
+        /// <summary>Interactable, and no CanvasGroup on it or above it (up to one that ignores its parents) forbids interaction.</summary>
+        public bool IsInteractable()
+        {
+            foreach (CanvasGroup group in gameObject.SelfAndParents().Select(g => g.GetComponent<CanvasGroup>()).Where(g => g != null))
+            {
+                if (!group.interactable)
+                    return false;
+                if (group.ignoreParentGroups)
+                    break;
+            }
+            return interactable;
+        }
     }
 
     public class Button : Selectable, IPointerClickHandler

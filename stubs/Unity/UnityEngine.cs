@@ -223,6 +223,7 @@ namespace UnityEngine
         public float alpha { get; set; } = 1;
         public bool blocksRaycasts { get; set; } = true;
         public bool interactable { get; set; } = true;
+        public bool ignoreParentGroups { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
