@@ -49,7 +49,7 @@ namespace UnityEngine.EventSystems
             Mouse.current.position.value = position;
             PointerEventData eventData = new PointerEventData(this) { position = position };
             foreach (IPointerClickHandler handler in receiver.components.OfType<IPointerClickHandler>().ToList())
-                Host.Try(() => { handler.OnPointerClick(eventData); return true; });
+                Host.Try(() => handler.OnPointerClick(eventData));
             return true;
         }
     }

@@ -42,7 +42,7 @@ namespace UnityEngine
                 if (script.isActiveAndEnabled && started.Contains(script))
                     Send(script, "Update");
             foreach (var coroutine in coroutines.ToList())
-                if (!coroutine.owner.gameObject.activeInHierarchy || !Try(() => coroutine.routine.MoveNext()))
+                if (!coroutine.owner.gameObject.activeInHierarchy || !Step(coroutine.routine))
                     coroutines.Remove(coroutine);
             foreach (MonoBehaviour script in scripts)
                 if (script.isActiveAndEnabled && started.Contains(script))
@@ -52,23 +52,30 @@ namespace UnityEngine
         }
 
         /// <summary>Runs an action as Unity runs a script's code: an exception is logged, not thrown.</summary>
-        public static bool Try(Func<bool> action)
+        public static void Try(Action action)
         {
             try
             {
-                return action();
+                action();
             }
             catch (Exception e)
             {
                 Debug.LogException(e is TargetInvocationException t ? t.InnerException : e);
-                return false;
             }
         }
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (Try(routine.MoveNext))
+            if (Step(routine))
                 coroutines.Add((owner, routine));
+        }
+
+        /// <summary>Runs a coroutine to its next yield; false once it has ended or thrown.</summary>
+        static bool Step(IEnumerator routine)
+        {
+            bool running = false;
+            Try(() => running = routine.MoveNext());
+            return running;
         }
 
         internal static void Wake(Component component)
@@ -114,9 +121,9 @@ namespace UnityEngine
                 if (component is Behaviour behaviour && !behaviour.enabled)
                     continue;
                 if (component is ILayoutElement element)
-                    Try(() => { element.CalculateLayoutInputHorizontal(); element.CalculateLayoutInputVertical(); return true; });
+                    Try(() => { element.CalculateLayoutInputHorizontal(); element.CalculateLayoutInputVertical(); });
                 if (component is ILayoutController controller)
-                    Try(() => { controller.SetLayoutHorizontal(); controller.SetLayoutVertical(); return true; });
+                    Try(() => { controller.SetLayoutHorizontal(); controller.SetLayoutVertical(); });
             }
         }
 
@@ -131,7 +138,7 @@ namespace UnityEngine
                 MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 if (method != null)
                 {
-                    Try(() => { method.Invoke(component, null); return true; });
+                    Try(() => method.Invoke(component, null));
                     return;
                 }
             }
