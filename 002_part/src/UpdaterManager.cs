@@ -59,8 +59,9 @@ public class UpdaterManager : MonoBehaviour
     private IEnumerator DownloadAndInstall()
     {
         SetState(State.Downloading);
-        string archive = Path.Combine(GetGamePath(), "download.zip");
-        Directory.CreateDirectory(GetGamePath());
+        string gamePath = GetGamePath();
+        string archive = Path.Combine(gamePath, "download.zip");
+        Directory.CreateDirectory(gamePath);
         using WebClient client = new WebClient();
         Task download = client.DownloadFileTaskAsync(onlineData.URL, archive);
         while (!download.IsCompleted)
@@ -75,7 +76,7 @@ public class UpdaterManager : MonoBehaviour
         {
             // Wait rethrows the download's error.
             download.Wait();
-            ZipFile.ExtractToDirectory(archive, GetGamePath(), true);
+            ZipFile.ExtractToDirectory(archive, gamePath, true);
         }
         catch (Exception e)
         {
