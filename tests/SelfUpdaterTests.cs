@@ -36,12 +36,16 @@ public class SelfUpdaterTests : SceneTest
     {
         string screen = Run("click options", "click Row0");
         Assert.Contains("A new version of the launcher is available.", screen);
-        Assert.Contains("Current: 1.1.0.0 → Latest: 1.2.0.7 (15.0 MB)", screen);
+        Assert.Contains("Current: 1.1.0 → Latest: 1.2.0 (15.0 MB)", screen);
         Assert.True(ui.buttons.update.active);
         Assert.False(ui.buttons.reinstall.active);
 
         Run("click Update");
         Assert.Contains("OpenURL: https://downloads.example/launcher/1.2.0.zip", log.ToString());
+
+        BuildWithOnlineData(OnlineData(false, 0, 1).Replace("\"minor\":1}", "\"minor\":1,\"build\":3}"));
+        ui.Show();
+        Assert.EndsWith("Current: 1.1.0.0 → Latest: 1.1.0.3 (15.0 MB)", ui.statusText.text);
     }
 
     [Fact]
@@ -49,7 +53,7 @@ public class SelfUpdaterTests : SceneTest
     {
         BuildWithOnlineData(OnlineData(false, 0, 1));
         ui.Show();
-        Assert.Equal("The launcher is up to date (1.1.0.0).", ui.statusText.text);
+        Assert.Equal("The launcher is up to date (1.1.0).", ui.statusText.text);
         Assert.True(ui.buttons.reinstall.active);
         Assert.False(ui.buttons.update.active);
     }

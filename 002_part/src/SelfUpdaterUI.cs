@@ -82,7 +82,7 @@ public class SelfUpdaterUI : MonoBehaviour
         closeButton.gameObject.SetActive(manager.canClose);
 
         // With no online data forceBuild is true, so niceNumber gets true in that case.
-        bool forceBuild = manager.onlineData == null || !manager.currentVersion.IsSameVersionDifferentBuild(manager.onlineData.curVerNum);
+        bool forceBuild = manager.onlineData == null || manager.currentVersion.IsSameVersionDifferentBuild(manager.onlineData.curVerNum);
         // Bytes to MB rounded to 2 decimals; e.g. 15728640 bytes gives 15.00 and shows as "(15.0
         // MB)". Zero or missing size hides the suffix.
         float size = manager.onlineData == null || manager.onlineData.downloadMeta == null ? 0f : (manager.onlineData.downloadMeta.GetSize() / 1024f / 1024f).RoundToDecimals(2);
