@@ -80,7 +80,7 @@ public class GameTests : SceneTest
 
         Localization.language = "fr";
         Run("click website");
-        Assert.Contains("Running open -R \"https://www.game-site.example/fr\"", log.ToString());
+        Assert.Contains("OpenURL: https://www.game-site.example/fr", log.ToString());
 
         if (Directory.Exists(game.GetGamePath()))
             Directory.Delete(game.GetGamePath(), true);

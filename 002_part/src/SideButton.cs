@@ -382,6 +382,12 @@ public class SideButton : MonoBehaviour
                 return;
             }
 
+            if (link.StartsWith("http"))
+            {
+                Application.OpenURL(link);
+                return;
+            }
+
             if (!link.StartsWith("http"))
                 if (!System.IO.Directory.Exists(link))
                     System.IO.Directory.CreateDirectory(link);
