@@ -97,7 +97,8 @@ public class TMPLinkManager : MonoBehaviour, IPointerClickHandler
         if (linkID.StartsWith("process_"))
         {
             string arguments = linkID.Substring(8).Replace("''", "\"");
-            System.Diagnostics.Process.Start(arguments.Split(new char[] { ' ' }, 2)[0], arguments.Split(new char[] { ' ' }, 2)[1]);
+            string[] parts = arguments.Split(new char[] { ' ' }, 2);
+            System.Diagnostics.Process.Start(parts[0], parts.Length > 1 ? parts[1] : "");
 
             return true;
         }
