@@ -388,9 +388,8 @@ public class SideButton : MonoBehaviour
                 return;
             }
 
-            if (!link.StartsWith("http"))
-                if (!System.IO.Directory.Exists(link))
-                    System.IO.Directory.CreateDirectory(link);
+            if (!System.IO.Directory.Exists(link))
+                System.IO.Directory.CreateDirectory(link);
 
             string fileName = "open";
             string arguments = "-R \"{path}\"";
