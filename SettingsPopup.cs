@@ -391,9 +391,7 @@ public class SettingsPopup : MonoBehaviour
 
     public void ShowCustomBuildPopup(bool inPatchMode)
     {
-        UpdaterManager currentUM = null;
-
-        currentUM = FindFirstObjectByType<UpdaterManager>(FindObjectsInactive.Exclude);
+        UpdaterManager currentUM = FindFirstObjectByType<UpdaterManager>(FindObjectsInactive.Exclude);
 
         if (currentUM == null)
         {
