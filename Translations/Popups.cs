@@ -120,17 +120,15 @@ namespace Translations {
 		/// Cost grows linearly with the number of keys.
 		/// </summary>
 		public Row GetRow(string in_RowString) {
-			Row rowData = null;
 			// Checks membership before indexing, because IndexOf returns -1 for a missing key and
 			// Rows[-1] would throw ArgumentOutOfRangeException.
 			if(!rowIDs.Contains(in_RowString)) {
-				UnityEngine.Debug.LogError("\"" + in_RowString + "\" is not a member of the " + "\"Popups\"" + " IDs enumeration.");
-				return rowData;
+				UnityEngine.Debug.LogError("\"" + in_RowString + "\" is not a member of the \"Popups\" IDs enumeration.");
+				return null;
 			}
 			// Relies on the parallel-list rule: the index found in rowIDs is used directly on
 			// Rows. With duplicate keys this always picks the first one.
-			rowData = Rows[rowIDs.IndexOf(in_RowString)];
-			return rowData;
+			return Rows[rowIDs.IndexOf(in_RowString)];
 		}
 		
 		/// <summary>
